@@ -1,0 +1,263 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using DG.Tweening;
+using UnityEngine.UI;
+using System;
+
+/// <summary>
+/// Tracks which popups are open and closes the newest one on the Escape key. Open pages are
+/// recorded as underscore-joined names in pageNavigationStr, alongside the Totalobjs list.
+/// </summary>
+public class BackNavController : MonoBehaviour
+{
+    public static BackNavController _instance;
+    public static string pageNavigationStr = string.Empty;
+    public GameObject tintImage;
+    public static GameObject tintImageStatic;
+    public static List<GameObject> Totalobjs = new List<GameObject>();
+
+    /// <summary>
+    /// Lazy lookup. If no instance is in the scene, it creates one that survives scene loads.
+    /// </summary>
+    public static BackNavController Instance
+    {
+        get
+        {
+            if (!_instance)
+            {
+                _instance = FindObjectOfType<BackNavController>();
+            }
+
+            if (!_instance)
+            {
+                _instance = new GameObject().AddComponent<BackNavController>();
+                _instance.gameObject.AddComponent<DontDestroy>();
+            }
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// Only a scene-placed instance has a tintImage assigned, so the static tint reference is set
+    /// only in that case.
+    /// </summary>
+    private void Awake()
+    {
+        _instance = this;
+        if (tintImage)
+        {
+            tintImageStatic = tintImage;
+        }
+    }
+
+    public delegate void backFunction();
+    public static event backFunction backfunctionEvent;
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            {
+                if (BackNavController.backfunctionEvent != null)
+                {
+                }
+
+                BackNavigationCheck();
+            }
+
+        }
+    }
+
+    /// <summary>
+    /// Registers a newly opened popup and shows the tint. Every earlier popup is then sent "Close",
+    /// so only the newest one stays visible.
+    /// </summary>
+    public void Checklist(GameObject obj)
+    {
+        Totalobjs.Add(obj);
+        showTint();
+        Closeprevious();
+    }
+
+    public static void showTint()
+    {
+        if (tintImageStatic)
+        {
+            tintImageStatic.SetActive(true);
+        }
+    }
+
+    public static void hideTint()
+    {
+        if (tintImageStatic)
+        {
+            tintImageStatic.SetActive(false);
+        }
+    }
+
+    private static void Showobjects(string objecttoshow)
+    {
+        if (Totalobjs.Count > 0)
+        {
+            for (int index = 0; index < Totalobjs.Count; index++)
+            {
+                if (Totalobjs[index].name == string.Empty + objecttoshow)
+                {
+                    Totalobjs[index].SetActive(true);
+
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Removing inside the forward loop skips the entry that slides into the removed slot. Each
+    /// removal also hides the tint, even when other popups remain open.
+    /// </summary>
+    private static void Removelist(string nameofobj)
+    {
+        if (Totalobjs.Count > 0)
+        {
+            for (int index = 0; index < Totalobjs.Count; index++)
+            {
+                if (Totalobjs[index].name == nameofobj)
+                {
+                    Totalobjs[index].SendMessage("backClose", SendMessageOptions.DontRequireReceiver);
+
+                    Totalobjs.RemoveAt(index);
+                    hideTint();
+                }
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Clears the stack on each scene load, because pages from the previous scene no longer exist.
+    /// </summary>
+    void OnLevelWasLoaded()
+    {
+        pageNavigationStr = string.Empty;
+        Totalobjs.Clear();
+    }
+
+    /// <summary>
+    /// Removes the named page from pageNavigationStr, together with its leading underscore. It then
+    /// closes that page and re-shows the page before it. For example, "A_B_C" with name "C" becomes
+    /// "A_B", and page "B" is shown again after 0.5 s.
+    /// </summary>
+    public static void Trimstring(string Nameofsubstring)
+    {
+        char[] delimiter1 = { '_' };
+
+        // IndexOf finds the first substring match, so a page whose name contains another page's
+        // name can match the wrong position.
+        int startindex = pageNavigationStr.IndexOf(string.Empty + Nameofsubstring);
+
+        string[] stringSplit1 = pageNavigationStr.Split(delimiter1);
+        int sindex = 0;
+        for (int i = 0; i < stringSplit1.Length; i++)
+        {
+            if (stringSplit1[i] == Nameofsubstring)
+            {
+                sindex = i;
+            }
+        }
+        string temp1 = pageNavigationStr.Remove(startindex, stringSplit1[sindex].Length);
+        char[] clist = temp1.ToCharArray();
+        if (startindex > 0 && clist[startindex - 1] == '_')
+        {
+            temp1 = temp1.Remove(startindex - 1, 1);
+        }
+
+        pageNavigationStr = temp1;
+
+
+        Removelist(stringSplit1[sindex]);
+
+        if (Ingamealert.Alerttobdisplay != "purchasedone")
+        {
+            // sindex - 1 is -1 when the removed page is the first one in the string, and the array
+            // index throws.
+            _instance.StartCoroutine(Showobjectsnow(stringSplit1[sindex - 1], 0.5f));
+        }
+
+        _instance.StartCoroutine(Checklevelstatus(Nameofsubstring));
+    }
+
+    /// <summary>
+    /// Leaving a win or lose page through back navigation returns to the level map after the close
+    /// delay.
+    /// </summary>
+    private static IEnumerator Checklevelstatus(string stringname)
+    {
+        yield return new WaitForSeconds(.5f);
+        if (stringname == "LevelFailNew" || stringname == "LevelComNew")
+        {
+            Application.LoadLevelAsync("LevelSelection");
+        }
+
+    }
+
+    private static IEnumerator Checklevelfail(int i)
+    {
+        yield return new WaitForSeconds(.5f);
+        if (Totalobjs.Count > 0)
+        {
+            Totalobjs[i].SendMessage("backClose", SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    private static IEnumerator Showobjectsnow(string stringname, float delayvalue = .5f)
+    {
+        yield return new WaitForSeconds(delayvalue);
+        Showobjects(stringname);
+    }
+
+    /// <summary>
+    /// Closes the page whose name is last in pageNavigationStr. When nothing is open, it only logs.
+    /// </summary>
+    public static void BackNavigationCheck()
+    {
+        Debug.Log(" Closing.. pageNavigationStr " + pageNavigationStr);
+        if (pageNavigationStr.Length > 0)
+        {
+            char[] delimiterlast = { '_' };
+
+            int startindexlast = pageNavigationStr.IndexOf(string.Empty + pageNavigationStr);
+
+            string[] stringSplit = pageNavigationStr.Split(delimiterlast);
+            if (stringSplit.Length > 0)
+            {
+                Trimstring(stringSplit[stringSplit.Length - 1]);
+            }
+
+        }
+        else
+        {
+            Debug.Log("In back final");
+
+
+        }
+        Debug.Log(" After Closing.. pageNavigationStr " + pageNavigationStr);
+    }
+
+    /// <summary>
+    /// Sends "Close" to every registered popup except the last one added.
+    /// </summary>
+    public static void Closeprevious()
+    {
+        if (Totalobjs.Count > 1)
+        {
+            for (int i = 0; i < Totalobjs.Count; i++)
+            {
+                if (i < Totalobjs.Count - 1)
+                {
+                    Totalobjs[i].SendMessageUpwards("Close", false, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+        }
+    }
+}

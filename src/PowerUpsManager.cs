@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class PowerUpsManager : MonoBehaviour
+{
+	public static PowerUpsManager Instance;
+
+	public Transform [] powerPoses;
+
+
+	void Awake()
+	{
+		Instance = this;
+	}
+	public void createPowerUp()
+	{
+	
+		// Random.Range with ints excludes the upper bound, so every entry of powerPoses can be
+		// picked; an empty array makes this index fail.
+		Vector3 pos = powerPoses [Random.Range (0, powerPoses.Length)].position;
+	
+		PowerUp powerUPGO = (PoolingSystem.Instance.InstantiateAPS ("PowerUp", pos, Quaternion.identity) as GameObject).GetComponent<PowerUp>();
+		// Range(0,4) gives 0 to 3, so colorChanger is never spawned here.
+		int i = Random.Range(0,4);
+		if (i == 0)
+			powerUPGO.thisType = PowerUp.ballType.color;
+		if (i == 1)
+			powerUPGO.thisType = PowerUp.ballType.blast;
+		if (i == 2)
+			powerUPGO.thisType = PowerUp.ballType.freez;
+		if (i == 3)
+			powerUPGO.thisType = PowerUp.ballType.backPower;
+		// Called again after setting the type, because OnEnable ran initPowerUp while the pooled
+		// object still had its previous type.
+		powerUPGO.initPowerUp ();
+		IngameSounds.obj.PlayInGameSound (IngameSounds.powerGenerate);
+	}
+
+
+	/// <summary>
+	/// Only freeze and reverse act immediately; both return the cannon to normal balls.
+	/// </summary>
+	public void ExecutePower(PowerUp powerUpType)
+	{
+		if(powerUpType.thisType == PowerUp.ballType.freez)
+		{
+			GameController3.obj.FreezeBalls ();
+			CanonType3.currentBallType = CanonType3.ballType.NORMAL;
+		}
+
+		else if(powerUpType.thisType == PowerUp.ballType.backPower)
+		{
+			GameController3.obj.ReversePowerUp (1f);
+			CanonType3.currentBallType = CanonType3.ballType.NORMAL;
+		}
+	}
+}
