@@ -196,7 +196,7 @@ public class BackNavController : MonoBehaviour
         yield return new WaitForSeconds(.5f);
         if (stringname == "LevelFailNew" || stringname == "LevelComNew")
         {
-            Application.LoadLevelAsync("LevelSelection");
+            Application.LoadLevelAsync("level selection");
         }
 
     }

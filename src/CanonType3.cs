@@ -273,7 +273,7 @@ public class CanonType3 : MonoBehaviour
             nextNewBallSkin = 7;
             ShowBallEffect(true);
         }
-        else if (powerType.thisType == PowerUp.ballType.colorBomb)
+        else if (powerType.thisType == PowerUp.ballType.color)
         {
             currentBallType = ballType.COLORBOMB;
             nextNewBallSkin = 6;
@@ -306,7 +306,7 @@ public class CanonType3 : MonoBehaviour
             newBallSkin = 7;
             ShowBallEffect(true);
         }
-        else if (powerType.thisType == PowerUp.ballType.colorBomb)
+        else if (powerType.thisType == PowerUp.ballType.color)
         {
             currentBallType = ballType.COLORBOMB;
             newBallSkin = 6;

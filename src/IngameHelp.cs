@@ -55,6 +55,7 @@ public class IngameHelp : MonoBehaviour
 				GameObject gameObject = array [i];
 				gameObject.SetActive (false);
 			}
+			InitHelp ();
 		}
 		SoundManager.obj.playButtonSound (1, 0f);
 	}

@@ -244,7 +244,7 @@
 
 	}
 
-	public void playButtonSound( int clipindex  , float _delay){
+	public void playButtonSound( int clipindex  , float _delay = 0){
 		if (clipindex >= this.source4clips.Length) {
 			return;
 		}

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
-public class PathCreator : MonoBehaviour
+public class CreatePath : MonoBehaviour
 {
     public PoolingSystem poolSystem;
 
@@ -23,7 +23,9 @@ public class PathCreator : MonoBehaviour
 
     Tween thisTween;
 
-    public static PathCreator Instance;
+    public static CreatePath Instance;
+
+    public static List<Vector3> createdPointsPoses = new List<Vector3>();
     void Awake()
     {
         Instance = this;
@@ -44,6 +46,7 @@ public class PathCreator : MonoBehaviour
     void CreateBallPoints()
     {
         float time = 0;
+        createdPointsPoses.Clear();
 
         for (int i = 0; (time < duration); i += 1)
         {
@@ -53,6 +56,7 @@ public class PathCreator : MonoBehaviour
             thisTween = newPoint.DOLocalPath(waypoints, duration, pathType, PathMode.Full3D, 10).SetOptions(false,AxisConstraint.None,AxisConstraint.None).SetEase(Ease.Linear).SetLoops(0).SetLookAt(0.001f, null, null);
             time += duration / totalPoints;
             newPoint.DOGoto(time);
+            createdPointsPoses.Add(newPoint.position);
             ballPoints.Add(newPoint.gameObject);
             newPoint.parent = ballsPointsContainer.transform;
             newPoint.name = "ballPoint" + i;
