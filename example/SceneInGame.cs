@@ -65,7 +65,7 @@ public static partial class Scenes
         foreach (string part in new[] { "Front", "Back" })
         {
             BoxCollider box = Add<BoxCollider>(Obj(part, ball.transform, 0, 0, part == "Front" ? 0.3f : -0.3f));
-            box.size = new Vector3(1.2f, 1.2f, 0.6f);
+            box.size = new Vector3(1.2f, 1, 0.6f);
             box.isTrigger = true;
         }
         Prefab(ball);

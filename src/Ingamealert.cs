@@ -109,6 +109,7 @@ public class Ingamealert : MonoBehaviour
         {
             Alerttobdisplay = Alertmsg;
             TitleToShow = title;
+            thisobj.SetActive(false);
             thisobj.SetActive(true);
 
         }

@@ -30,12 +30,16 @@ public class JellyScaleLoop : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// A page's buttons (AutomaticStart off) are reset and popped in by the page as it opens, before
+    /// this runs; stopping them here would cancel that pop-in.
+    /// </summary>
     void OnEnable()
     {
-        iTween.Stop(this.gameObject);
-        this.transform.localScale = orgScale;
         if (AutomaticStart)
         {
+            iTween.Stop(this.gameObject);
+            this.transform.localScale = orgScale;
             Debug.Log(" loop scale now ");
 
             loopIt(1.0f);

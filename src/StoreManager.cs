@@ -20,10 +20,10 @@ public class StoreManager : MonoBehaviour
 
 	public static void AddCoins (int _coins, bool toastEnable = true)
 	{
-		totalCoins = totalCoins + _coins;	
+		totalCoins = GetCoins () + _coins;	
 		PlayerPrefManager.setIntVal (PlayerPrefManager.totalCoinsHave, totalCoins);
-		// Invoke throws if no listener is subscribed, since the event is null then.
-		coinsUpdatedEvent.Invoke ();
+		if (coinsUpdatedEvent != null)
+			coinsUpdatedEvent.Invoke ();
 	}
 
 	public static void DeductCoins (int coins)
