@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using UnityEngine;
 
@@ -59,7 +60,19 @@ public class BaseElement : MonoBehaviour {
 	}
 
 	public void Destroy () {
+		// Goes at the end of the frame; OnDestroy then takes it out of the chain, so the indexes
+		// CheckNeighboursMatch is still reading stay valid.
+		Destroy (gameObject);
+	}
 
+	void OnDestroy () {
+		List<BaseElement> balls = GameManager._instance.myBalls;
+		if (!balls.Remove (this)) return;
+		for (int a = 0; a < balls.Count; a++) {
+			balls [a].myIndex = a;
+			balls [a].name = "ball" + a;
+			balls [a].findNeighbours ();
+		}
 	}
 
 	public void MatchValidation () {

@@ -173,6 +173,8 @@ namespace UnityEngine
             }
             if (c is BoxCollider box)
             {
+                Vector3 scale = box.transform.lossyScale;
+                if (scale.x == 0 || scale.y == 0 || scale.z == 0) return -1;
                 Vector3 lo = box.transform.InverseTransformPoint(ray.origin) - box.center;
                 Vector3 ld = box.transform.InverseTransformPoint(ray.origin + ray.direction) - box.center - lo;
                 float tmin = 0, tmax = float.PositiveInfinity;
