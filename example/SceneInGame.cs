@@ -199,7 +199,9 @@ public static partial class Scenes
         for (int i = 0; i < 5; i++) help.helpSlides[i] = SpriteObj("helpSlide" + i, help.transform);
 
         // The popups.
-        Add<Image>(Obj("Showblackbg", ui.transform)).gameObject.AddComponent<Showblackbg>();
+        GameObject dim = Add<Image>(Obj("Showblackbg", ui.transform)).gameObject;
+        Add<Showblackbg>(dim);
+        Add<GraphicIgnoreRaycast>(dim);
         GameObject nav = Obj("BackNavController");
         Add<BackNavController>(nav).tintImage = Obj("tint", nav.transform);
         nav.GetComponent<BackNavController>().tintImage.SetActive(false);

@@ -298,5 +298,6 @@ public class InGameTests : Play
         Assert.Equal("green", blast.myRend.material.name);
         Assert.InRange(blast.GetComponentInChildren<BlastScore>().transform.localPosition.z, -4, -1);
         Assert.True(GameObject.Find("AdsManager"));
+        Assert.False(Game.Find("Showblackbg").GetComponent<ICanvasRaycastFilter>().IsRaycastLocationValid(new Vector2(640, 360), Camera.main));
     }
 }

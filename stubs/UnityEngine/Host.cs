@@ -207,7 +207,7 @@ namespace UnityEngine
             for (Type b = t; b != null && b != typeof(Object); b = b.BaseType)
                 foreach (FieldInfo fi in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (fi.IsNotSerialized || typeof(Delegate).IsAssignableFrom(fi.FieldType)) continue;
+                    if (fi.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(fi.FieldType)) continue;
                     bool engine = b.Assembly == typeof(Object).Assembly;
                     if (engine || fi.IsPublic || fi.IsDefined(typeof(SerializeField))) list.Add(fi);
                 }
