@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterResource(string name, Func<GameObject> build) => resourceBuilders[name] = build;
-        public static bool HasScene(string name) => scenes.ContainsKey(name);
 
         /// <summary>Makes a built object a prefab template: not in the scene, never woken, found or updated, until instantiated.</summary>
         public static GameObject MakeTemplate(GameObject go)

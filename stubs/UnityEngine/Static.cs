@@ -36,7 +36,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Output(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Host.Output("Warning: " + message);
         public static void LogError(object message) => Host.Output("Error: " + message);
         /// <summary>Draws nothing outside an editor.</summary>
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
