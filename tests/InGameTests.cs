@@ -165,7 +165,7 @@ public class InGameTests : Play
     [Fact]
     public void BoosterCostsCoinsAndNeedsEnough()
     {
-        StartLevel(1, 0, "i\ttotalCoins_Zuma\t150");
+        StartLevel(1, 0, "i\t" + PlayerPrefManager.totalCoinsHave + "\t150");
         Run("wait 7", "button boosterBlast SelectPowerUp false");
         Assert.Equal(CanonType3.ballType.BLAST, CanonType3.currentBallType);
         Assert.Equal(7, CanonType3.newBallSkin);
@@ -182,7 +182,7 @@ public class InGameTests : Play
     [Fact]
     public void ChainAtTheEndOffersContinueThenFails()
     {
-        StartLevel(1, 0, "i\ttotalCoins_Zuma\t1500");
+        StartLevel(1, 0, "i\t" + PlayerPrefManager.totalCoinsHave + "\t1500");
         Run("wait 44");
         Assert.True(GameObject.Find("LFAlert") && GameController3.isGamePause);
         Run("button LFAlert ContinueLF", "wait 0.5");
@@ -214,7 +214,7 @@ public class InGameTests : Play
         Assert.Equal((30 * stars).ToString(), GameObject.Find("winCoins").GetComponent<UnityEngine.UI.Text>().text);
         Run("wait 5");
         Assert.Equal(500 + 30 * stars, StoreManager.GetCoins());
-        Assert.Equal(2, PlayerPrefs.GetInt("levelsUnlocked_Zuma"));
+        Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefManager.levelsUnlocked));
         WinConditions.CheckTargetCompleteStatus();
         Assert.DoesNotContain("-------------", Run("wait 3"));
         Assert.Contains("scene: level selection loaded", Run("button LevelComNew NextLevel", "wait 1"));

@@ -34,7 +34,7 @@ public class LevelMapTests : Play
         Run("wait 3");
         Assert.Equal(0, MapX, 2);
 
-        Map("i\tlevelsUnlocked_Zuma\t2");
+        Map("i\t" + PlayerPrefManager.levelsUnlocked + "\t2");
         Assert.Equal(new[] { false, false, false, true }, Locks().Take(4));
         Run("click level2", "wait 1");
         Assert.True(Active("CanonSelection"));
@@ -46,7 +46,7 @@ public class LevelMapTests : Play
     [Fact]
     public void AllLevelsDoneOpensEveryLevel()
     {
-        Assert.Contains("Levels Unlocked=9", Map("i\tlevelsUnlocked_Zuma\t9"));
+        Assert.Contains("Levels Unlocked=9", Map("i\t" + PlayerPrefManager.levelsUnlocked + "\t9"));
         Assert.DoesNotContain(true, Locks());
         Assert.Equal(-12, MapX);
     }
@@ -96,18 +96,18 @@ public class LevelMapTests : Play
     [Fact]
     public void StoreShowsPricesAndCoinsAndBuyFailsUnpaid()
     {
-        Map("s\tcom.calvivia.zumabirdmarble.jar\t%24%201.99");
+        Map("s\t" + InAppPurchaseManager.allSkus[1] + "\t%24%201.99");
         Assert.Equal("500", Text("CoinsStatus"));
         Run("button LevelSelection OpenStore");
         Assert.Equal("Buy", Text("price0"));
         Assert.Equal("$ 1.99", Text("price1"));
         string log = Run("button StorePage BuyItem 2", "wait 0.1");
-        Assert.Contains("purchaseProduct com.calvivia.zumabirdmarble.basket", log);
+        Assert.Contains("purchaseProduct " + InAppPurchaseManager.allSkus[2], log);
         Assert.True(log.IndexOf("queryInventory") > log.IndexOf("purchaseFailedEvent"));
         Assert.Equal("500", Text("CoinsStatus"));
         Assert.Equal(500, StoreManager.GetCoins());
 
-        Map("i\ttotalCoins_Zuma\t750");
+        Map("i\t" + PlayerPrefManager.totalCoinsHave + "\t750");
         Assert.Equal("750", Text("CoinsStatus"));
     }
 

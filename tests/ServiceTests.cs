@@ -16,7 +16,7 @@ public class ServiceTests : Play
     [Fact]
     public void SoundPlayersPlayDropPastListKeepSource4AndLoadSettings()
     {
-        Launch("i\tmusicKey_Zuma\t0");
+        Launch("i\t" + PlayerPrefManager.musicKEY + "\t0");
         Assert.Contains("sound: music1 plays bg music", Log);
         Run("wait 4.5");
         SoundManager sm = SoundManager.obj;
@@ -101,7 +101,7 @@ public class ServiceTests : Play
     [Fact]
     public void PurchasesSetPricesAskInventoryAndOnlyPaidConsumeAddsCoins()
     {
-        Launch("i\ttotalCoins_Zuma\t2000", "i\tPlayingForFirstTime\t1");
+        Launch("i\t" + PlayerPrefManager.totalCoinsHave + "\t2000", "i\tPlayingForFirstTime\t1");
         GoogleIAB.skuDetails.Add(new GoogleSkuInfo { productId = Sku(5), price = "$9.99" });
         GoogleIAB.ownedPurchases.Add(new GooglePurchase { productId = Sku(1) });
         string log = Run("wait 4.8");
@@ -110,7 +110,7 @@ public class ServiceTests : Play
         Assert.True(PlayerPrefs.HasKey(InAppPurchaseManager.pricesArrayKey));
         Assert.Contains("consumePurchaseSucceededEvent: " + Sku(1), Run("wait 0.4"));
         Assert.Equal("$9.99", PlayerPrefs.GetString(Sku(5)));
-        Assert.Equal(12000, PlayerPrefs.GetInt("totalCoins_Zuma"));
+        Assert.Equal(12000, PlayerPrefs.GetInt(PlayerPrefManager.totalCoinsHave));
         Assert.Equal("true", PlayerPrefs.GetString(gameConfigs.NoAdsDone));
 
         PlayerPrefs.SetString(gameConfigs.NoAdsDone, "no");
@@ -119,7 +119,7 @@ public class ServiceTests : Play
         log = Run("button StorePage BuyItem 2", "wait 0.1");
         Assert.Contains("purchaseFailedEvent: purchase not paid", log);
         Assert.Contains("GoogleIAB: queryInventory", log);
-        Assert.Equal(12000, PlayerPrefs.GetInt("totalCoins_Zuma"));
+        Assert.Equal(12000, PlayerPrefs.GetInt(PlayerPrefManager.totalCoinsHave));
         Assert.Equal("no", PlayerPrefs.GetString(gameConfigs.NoAdsDone));
     }
 }

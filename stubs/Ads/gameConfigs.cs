@@ -12,8 +12,8 @@ public class gameConfigs : MonoBehaviour
 
     public static float LcAdDelay = 1f;
     public static float LfAdDelay = 1f;
-    public static string shareDynamicLink = "https://play.google.com/store/apps/details?id=com.calvivia.zumabirdmarble";
-    public static string gamePackageID = "com.calvivia.zumabirdmarble";
+    public static string shareDynamicLink = "https://birdblast.example/share";
+    public static string gamePackageID = "birdblast.example";
     public static string NoAdsDone = "NoAdsDone";
     public static bool ismoreGamesShowing;
 
