@@ -31,11 +31,6 @@ public static partial class Scenes
         }
     }
 
-    static GameObject Prefab(GameObject go)
-    {
-        return Host.MakeTemplate(go);
-    }
-
     static GameObject Effect(string name, float life)
     {
         GameObject go = Obj(name);
@@ -49,9 +44,8 @@ public static partial class Scenes
     {
         MainCamera(new Vector3(15, 20, -5), new Vector3(90, 0, 0), 10);
 
-        var mats = new Material[11];
         string[] looks = { "red", "blue", "green", "yellow", "purple", "orange", "colorBomb", "blast", "freeze", "reverse", "colorChanger" };
-        for (int i = 0; i < mats.Length; i++) mats[i] = Mat(looks[i]);
+        Material[] mats = Mats(looks);
 
         // The bird: a body, frost overlays, a collider to click, and front and back parts a shot can touch.
         GameObject ball = Obj("Ball");
@@ -68,7 +62,7 @@ public static partial class Scenes
             box.size = new Vector3(1.2f, 1, 0.6f);
             box.isTrigger = true;
         }
-        Prefab(ball);
+        Host.MakeTemplate(ball);
 
         LevelsManager lm = Add<LevelsManager>(Obj("LevelsManager"));
         lm.levelsDat = new[]
@@ -136,7 +130,7 @@ public static partial class Scenes
         Add<DestryPoolObj>(fly).timeDelay = 1.5f;
 
         pool.prefabs = new[] { shot, small, Effect("Blast", 1.5f), combo, Effect("FreezeEffect", 2), Effect("StarsEffect", 1), power, fly };
-        foreach (GameObject p in pool.prefabs) Prefab(p);
+        foreach (GameObject p in pool.prefabs) Host.MakeTemplate(p);
 
         // The cannon: its three skins, the graphic, the queue of three balls and the loaded-power glow.
         GameObject canonObj = Obj("Canon");
@@ -202,9 +196,7 @@ public static partial class Scenes
         GameObject dim = Add<Image>(Obj("Showblackbg", ui.transform)).gameObject;
         Add<Showblackbg>(dim);
         Add<GraphicIgnoreRaycast>(dim);
-        GameObject nav = Obj("BackNavController");
-        Add<BackNavController>(nav).tintImage = Obj("tint", nav.transform);
-        nav.GetComponent<BackNavController>().tintImage.SetActive(false);
+        BackNav();
         Page<PausePop>("PausePop", ui.transform, "pauseResume", "pauseRetry", "pauseHome");
         Page<LFAlert>("LFAlert", ui.transform, "continue", "closeAlert").stars = new GameObject[0];
         Page<LevelFail>("LevelFailNew", ui.transform, "failRetry", "failNext", "moreGames");

@@ -70,8 +70,6 @@ public static partial class Scenes
         r.source5clips = Clips("rsource5-", 1);
         r.source6clips = new[] { Clip("slide in"), Clip("slide out") };
 
-        GameObject nav = Obj("BackNavController");
-        Add<BackNavController>(nav).tintImage = Obj("tint", nav.transform);
-        nav.GetComponent<BackNavController>().tintImage.SetActive(false);
+        BackNav();
     }
 }

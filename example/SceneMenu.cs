@@ -39,9 +39,7 @@ public static partial class Scenes
             Add<DontDestroy>(Obj("InAppPurchaseManager")).gameObject.AddComponent<InAppPurchaseManager>();
         }
 
-        GameObject nav = Obj("BackNavController");
-        Add<BackNavController>(nav).tintImage = Obj("tint", nav.transform);
-        nav.GetComponent<BackNavController>().tintImage.SetActive(false);
+        BackNav();
     }
 
 }

@@ -37,8 +37,6 @@ public static partial class Scenes
         return go;
     }
 
-    static Material[] Mats(params string[] names) => System.Array.ConvertAll(names, Mat);
-
     // Job 18: ten balls on a DOTween path around the cannon, seen from above.
     static void ChainType1()
     {

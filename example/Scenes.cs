@@ -34,6 +34,8 @@ public static partial class Scenes
 
     public static Material Mat(string name) => new Material(name) { mainTexture = new Texture2D(64, 64) { name = name } };
 
+    public static Material[] Mats(params string[] names) => Array.ConvertAll(names, Mat);
+
     public static Sprite Sprite(string name) => UnityEngine.Sprite.Create(new Texture2D(64, 64) { name = name }, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
 
     public static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
@@ -102,6 +104,14 @@ public static partial class Scenes
         sm.source3clips = Clips("menu3-", 1);
         sm.source4clips = Clips("button", 2);
         return sm;
+    }
+
+    /// <summary>Back navigation with its dim tint, hidden until a popup opens.</summary>
+    public static void BackNav()
+    {
+        GameObject nav = Obj("BackNavController");
+        Add<BackNavController>(nav).tintImage = Obj("tint", nav.transform);
+        nav.GetComponent<BackNavController>().tintImage.SetActive(false);
     }
 
     /// <summary>A popup page: its background position, direction and buttons with their jelly loop.</summary>
