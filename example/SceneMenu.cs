@@ -1,4 +1,4 @@
-// The scene "menu": the intro, its buttons, sounds, the services kept across scenes and back navigation.
+// The scene "menu": the intro, its buttons, the more-games popup, sounds, the services kept across scenes and back navigation.
 using UnityEngine;
 
 public static partial class Scenes
@@ -22,13 +22,17 @@ public static partial class Scenes
         mc.btn1 = ClickButton("play", null, 0, 0);
         mc.btn2 = ClickButton("achievment", null, -3, -2.5f);
         mc.btn3 = ClickButton("leaderboard", null, 3, -2.5f);
-        mc.btn4 = SpriteObj("moregames", null, 0, -3.5f);
-        foreach (GameObject b in new[] { mc.btn1, mc.btn2, mc.btn3 })
+        mc.btn4 = ClickButton("moregames", null, 0, -3.5f);
+        foreach (GameObject b in new[] { mc.btn1, mc.btn2, mc.btn3, mc.btn4 })
         {
             Add<ClicksController>(b);
             Add<mouseDownEffect>(b);
         }
 
+        Page<MoregamePop>("MoregamePop", null, "moregamesClose");
+        GameObject dim = new GameObject("Showblackbg", typeof(RectTransform));
+        Add<UnityEngine.UI.Image>(dim);
+        Add<Showblackbg>(dim);
         Sounds();
 
         // The services stay across scenes; coming back to the menu keeps the ones made at launch.

@@ -35,5 +35,9 @@ public class ClicksController : MonoBehaviour
         {
             AdsManager.mee.ShowLeaderBoard();
         }
+        if (gameObject.name.Contains("moregames"))
+        {
+            MoregamePop.obj.gameObject.SetActive(true);
+        }
     }
 }

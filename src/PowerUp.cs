@@ -29,7 +29,7 @@ public class PowerUp : MonoBehaviour
 	}
 
 
-	void Disable()
+	void OnDisable()
 	{
 		
 		CancelInvoke ("DestroyByTime");

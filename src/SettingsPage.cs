@@ -63,12 +63,15 @@ public class SettingsPage : PageAnimationBase
         {
 			musicBtnImage.overrideSprite = onTexture;
             SoundManager.obj.EnableMusic();
+            if (RPlayer.obj) RPlayer.obj.EnableMusic();
         }
         else
         {
 			musicBtnImage.overrideSprite = offTexture;
             SoundManager.obj.DisableMusic();
+            if (RPlayer.obj) RPlayer.obj.DisableMusic();
         }
+        PlayerPrefManager.setIntVal(PlayerPrefManager.musicKEY, isMusicOn ? 1 : 0);
 
         // Played after the change.
         SoundManager.obj.playButtonSound(1);
@@ -82,12 +85,15 @@ public class SettingsPage : PageAnimationBase
         {
 			soundBtnImage.overrideSprite = onTexture;
             SoundManager.obj.EnableSounds();
+            if (RPlayer.obj) RPlayer.obj.EnableSounds();
         }
         else
         {
 			soundBtnImage.overrideSprite = offTexture;
             SoundManager.obj.DisableSounds();
+            if (RPlayer.obj) RPlayer.obj.DisableSounds();
         }
+        PlayerPrefManager.setIntVal(PlayerPrefManager.soundsKey, isSoundOn ? 1 : 0);
         // Played after the change, so switching sound off is silent and switching it on is heard.
         SoundManager.obj.playButtonSound(1);
 

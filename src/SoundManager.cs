@@ -30,6 +30,8 @@
 	        SoundManager.obj = this;
 		
 			int musicStats = PlayerPrefManager.getIntVal(PlayerPrefManager.musicKEY, 1);
+			SoundManager.ismutemusic = musicStats == 0;
+			SoundManager.ismutesound = PlayerPrefManager.getIntVal(PlayerPrefManager.soundsKey, 1) == 0;
        
 		
 

@@ -24,6 +24,8 @@ public class StoreManager : MonoBehaviour
 		PlayerPrefManager.setIntVal (PlayerPrefManager.totalCoinsHave, totalCoins);
 		if (coinsUpdatedEvent != null)
 			coinsUpdatedEvent.Invoke ();
+		if (toastEnable)
+			Ingamealert.Showalertpage ("purchasedone");
 	}
 
 	public static void DeductCoins (int coins)

@@ -130,11 +130,13 @@ public class InGameTests : Play
         PowerUp power = Object.FindObjectOfType<PowerUp>();
         Assert.Contains(power.transform.position, PowerUpsManager.Instance.powerPoses.Select(p => p.position));
         var type = power.thisType;
-        Run("click PowerUp(Clone)", "wait 0.5");
+        Run("wait 5", "click PowerUp(Clone)", "wait 0.5");
         Assert.False(power.gameObject.activeSelf);
         Assert.Equal(type == PowerUp.ballType.blast ? CanonType3.ballType.BLAST : type == PowerUp.ballType.color ? CanonType3.ballType.COLORBOMB : CanonType3.ballType.NORMAL, CanonType3.currentBallType);
         GameController3.totalDestoys = 12;
-        Run("click Ball25", "wait 9");
+        Run("click Ball25", "wait 7.5");
+        Assert.True(power.gameObject.activeSelf);
+        Run("wait 1.5");
         Assert.Null(Object.FindObjectOfType<PowerUp>());
     }
 
@@ -214,6 +216,7 @@ public class InGameTests : Play
         Assert.Equal((30 * stars).ToString(), GameObject.Find("winCoins").GetComponent<UnityEngine.UI.Text>().text);
         Run("wait 5");
         Assert.Equal(500 + 30 * stars, StoreManager.GetCoins());
+        Assert.False(Ingamealert.thisobj.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefManager.levelsUnlocked));
         WinConditions.CheckTargetCompleteStatus();
         Assert.DoesNotContain("-------------", Run("wait 3"));

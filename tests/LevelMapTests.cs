@@ -83,9 +83,26 @@ public class LevelMapTests : Play
         AudioSource music = Game.Find("music1").GetComponent<AudioSource>();
         Assert.True(music.mute && !music.enabled);
         Assert.Equal(SettingsPage.obj.offTexture, SettingsPage.obj.musicBtnImage.overrideSprite);
-        Assert.DoesNotContain("source4", Run("button SettingsPage OnOffSound", "button SettingsPage OnOffMusic"));
-        Assert.Contains("sound: music1 plays", Log);
-        Assert.Contains("source4 plays", Run("button SettingsPage OnOffSound"));
+        Assert.True(RPlayer.obj.MUSICSOURCE.mute && !RPlayer.obj.MUSICSOURCE.enabled);
+        Assert.DoesNotContain("sound:", Run("button SettingsPage OnOffSound", "button SettingsPage CloseMe", "wait 1", "button LevelSelection OpenStore", "wait 1"));
+        Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefManager.musicKEY) + PlayerPrefs.GetInt(PlayerPrefManager.soundsKey));
+
+        string Restart()
+        {
+            int from = Log.Length;
+            Launch();
+            Run("wait 8", "click achievment", "scene level selection", "wait 0.5", "button LevelSelection OpenSettings", "wait 1");
+            return Log.Substring(from);
+        }
+        Assert.DoesNotContain("sound:", Restart());
+        Assert.Equal(SettingsPage.obj.offTexture, SettingsPage.obj.soundBtnImage.overrideSprite);
+        string log = Run("button SettingsPage OnOffMusic", "button SettingsPage OnOffSound");
+        Assert.Contains("sound: music1 plays", log);
+        Assert.Contains("sound: rmusic plays", log);
+        Assert.Contains("source4 plays", log);
+        log = Restart();
+        Assert.Contains("sound: music1 plays", log);
+        Assert.Contains("source4 plays", log);
         Run("button SettingsPage showHelp", "wait 1");
         Assert.False(Active("SettingsPage"));
         Assert.True(Active("HelpPopup"));

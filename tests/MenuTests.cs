@@ -38,7 +38,8 @@ public class MenuTests : Play
     public void ButtonsPressPulseSignInThenListAndLoadMap()
     {
         Launch("i\tPlayingForFirstTime\t1");
-        Run("wait 8");
+        Run("wait 3", "click moregames", "wait 5");
+        Assert.False(Game.Find("MoregamePop").activeSelf);
         float a = ScaleX("play");
         Run("wait 0.3");
         Assert.True(ScaleX("play") > a && a > 1);
@@ -55,6 +56,13 @@ public class MenuTests : Play
         Assert.DoesNotContain("showLeaderboard", log);
         Assert.Contains("showLeaderboard", Run("click leaderboard"));
         Assert.Contains("PlayGames: showAchievements", Run("click achievment"));
+
+        Run("click moregames");
+        Assert.True(Game.Find("MoregamePop").activeSelf && Showblackbg.thisRend.enabled && Pos("MoregamePop").y > 0);
+        Run("wait 1");
+        Assert.Equal(0, Pos("MoregamePop").y, 2);
+        Run("key Escape", "wait 1");
+        Assert.False(Game.Find("MoregamePop").activeSelf || Showblackbg.thisRend.enabled);
 
         log = Run("click play");
         Assert.Contains("scene: level selection loaded", log);

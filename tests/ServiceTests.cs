@@ -16,8 +16,9 @@ public class ServiceTests : Play
     [Fact]
     public void SoundPlayersPlayDropPastListKeepSource4AndLoadSettings()
     {
-        Launch("i\t" + PlayerPrefManager.musicKEY + "\t0");
+        Launch();
         Assert.Contains("sound: music1 plays bg music", Log);
+        PlayerPrefs.SetInt(PlayerPrefManager.musicKEY, 0);
         Run("wait 4.5");
         SoundManager sm = SoundManager.obj;
         string log = Do(() => { sm.PlaySource4Clip(1, 0); sm.PlaySource1Clip(9, 0); sm.PlaySource3Clip(0, 0); });
@@ -108,7 +109,12 @@ public class ServiceTests : Play
         Assert.Contains("GoogleIAB: init", log);
         Assert.DoesNotContain("queryInventory", log);
         Assert.True(PlayerPrefs.HasKey(InAppPurchaseManager.pricesArrayKey));
-        Assert.Contains("consumePurchaseSucceededEvent: " + Sku(1), Run("wait 0.4"));
+        LevelsManager.currentLevel = 1;
+        Assert.Contains("consumePurchaseSucceededEvent: " + Sku(1), Run("scene InGame", "wait 0.4"));
+        Assert.Equal("purchasedone", Game.Find("alertText").GetComponent<TextMesh>().text);
+        Assert.True(Ingamealert.thisobj.activeSelf);
+        Run("wait 2.5");
+        Assert.False(Ingamealert.thisobj.activeSelf);
         Assert.Equal("$9.99", PlayerPrefs.GetString(Sku(5)));
         Assert.Equal(12000, PlayerPrefs.GetInt(PlayerPrefManager.totalCoinsHave));
         Assert.Equal("true", PlayerPrefs.GetString(gameConfigs.NoAdsDone));
