@@ -128,6 +128,8 @@ public static class Game
         if (w.Length < 3) { Debug.Log("button needs NAME METHOD [ARG]"); return; }
         GameObject go = GameObject.Find(w[1]);
         if (go == null) { Debug.Log("no active object " + w[1]); return; }
+        UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+        if (button != null && !button.IsInteractable()) { Debug.Log("button " + w[1] + " is not interactable"); return; }
         object arg = null;
         if (w.Length > 3)
         {

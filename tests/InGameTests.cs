@@ -167,14 +167,19 @@ public class InGameTests : Play
     [Fact]
     public void BoosterCostsCoinsAndNeedsEnough()
     {
-        StartLevel(1, 0, "i\t" + PlayerPrefManager.totalCoinsHave + "\t150");
+        StartLevel(1, 0, "i\t" + PlayerPrefManager.totalCoinsHave + "\t250");
         Run("wait 7", "button boosterBlast SelectPowerUp false");
         Assert.Equal(CanonType3.ballType.BLAST, CanonType3.currentBallType);
         Assert.Equal(7, CanonType3.newBallSkin);
-        Assert.Equal(50, StoreManager.GetCoins());
+        Assert.Equal(150, StoreManager.GetCoins());
         Run("button boosterColor SelectPowerUp false");
         Assert.Equal(CanonType3.ballType.BLAST, CanonType3.currentBallType);
         Assert.False(GameObject.Find("StorePage"));
+        CanonType3.currentBallType = CanonType3.ballType.NORMAL;
+        Assert.Contains("button boosterBlast is not interactable", Run("button boosterBlast SelectPowerUp false"));
+        Assert.Equal(150, StoreManager.GetCoins());
+        Run("clickat 640 400", "wait 1", "button boosterBlast SelectPowerUp false");
+        Assert.Equal(50, StoreManager.GetCoins());
         CanonType3.currentBallType = CanonType3.ballType.NORMAL;
         Run("button boosterColor SelectPowerUp false");
         Assert.True(GameObject.Find("StorePage") && GameController3.isGamePause);
@@ -260,6 +265,9 @@ public class InGameTests : Play
         Run("click canon base left", "wait 1");
         Assert.Equal(GameObject.Find("canon base left").transform.position, CanonType3.instance.transform.position);
         Assert.Equal(count, Chain().Count);
+        Run("button UI PauseGame", "wait 1", "button PausePop ResumeGame", "wait 0.5");
+        Assert.False(GameController3.isGamePause);
+        Assert.Contains("scene: InGame loaded", Run("button UI PauseGame", "button PausePop Retry", "wait 1"));
         Assert.Contains("scene: menu loaded", Run("button UI PauseGame", "button PausePop GoHome", "wait 1"));
     }
 
