@@ -193,9 +193,7 @@ public static partial class Scenes
         for (int i = 0; i < 5; i++) help.helpSlides[i] = SpriteObj("helpSlide" + i, help.transform);
 
         // The popups.
-        GameObject dim = Add<Image>(Obj("Showblackbg", ui.transform)).gameObject;
-        Add<Showblackbg>(dim);
-        Add<GraphicIgnoreRaycast>(dim);
+        Add<GraphicIgnoreRaycast>(Dim(ui.transform));
         BackNav();
         Page<PausePop>("PausePop", ui.transform, "pauseResume", "pauseRetry", "pauseHome");
         Page<LFAlert>("LFAlert", ui.transform, "continue", "closeAlert").stars = new GameObject[0];

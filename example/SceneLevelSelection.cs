@@ -49,9 +49,7 @@ public static partial class Scenes
         cs.shareTxt = Label("shareTxt", cs.btns[0].transform, "Share to unlock").gameObject;
         cs.levelNoTxt = Label("levelNoTxt", cs.transform);
 
-        GameObject dim = new GameObject("Showblackbg", typeof(RectTransform));
-        Add<Image>(dim);
-        Add<Showblackbg>(dim);
+        Dim();
         Add<CoinsStatus>(Label("CoinsStatus", null).gameObject);
 
         Sounds();

@@ -30,9 +30,7 @@ public static partial class Scenes
         }
 
         Page<MoregamePop>("MoregamePop", null, "moregamesClose");
-        GameObject dim = new GameObject("Showblackbg", typeof(RectTransform));
-        Add<UnityEngine.UI.Image>(dim);
-        Add<Showblackbg>(dim);
+        Dim();
         Sounds();
 
         // The services stay across scenes; coming back to the menu keeps the ones made at launch.

@@ -114,6 +114,14 @@ public static partial class Scenes
         nav.GetComponent<BackNavController>().tintImage.SetActive(false);
     }
 
+    /// <summary>The dim image the popups show behind them.</summary>
+    public static GameObject Dim(Transform parent = null)
+    {
+        GameObject dim = Add<Image>(Obj("Showblackbg", parent)).gameObject;
+        Add<Showblackbg>(dim);
+        return dim;
+    }
+
     /// <summary>A popup page: its background position, direction and buttons with their jelly loop.</summary>
     public static T Page<T>(string name, Transform parent, params string[] buttons) where T : PageAnimationBase
     {
