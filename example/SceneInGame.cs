@@ -1,6 +1,5 @@
 // The scene "InGame": a level of the bird chain. The camera looks straight down on the y = 0 plane,
-// where the path, the chain, the cannon and the power places lie; screen up is +z. The path starts at
-// the world origin, where BallController steps a bird back to when it is at the path's start.
+// where the path, the chain, the cannon and the power places lie; screen up is +z.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +17,7 @@ public static partial class Scenes
     /// <summary>The path: rows joined at the ends, one point every 0.6 units, each turned along the path.</summary>
     static void PathPoints(Transform level)
     {
-        Vector3[] corners = { Vector3.zero, new Vector3(30, 0, 0), new Vector3(30, 0, -5), new Vector3(3, 0, -5), new Vector3(3, 0, -10), new Vector3(26, 0, -10) };
+        Vector3[] corners = { new Vector3(1, 0, 0), new Vector3(31, 0, 0), new Vector3(31, 0, -5), new Vector3(4, 0, -5), new Vector3(4, 0, -10), new Vector3(27, 0, -10) };
         var points = new List<Vector3>();
         for (int c = 0; c + 1 < corners.Length; c++)
             for (float d = 0; d < Vector3.Distance(corners[c], corners[c + 1]); d += 0.6f)

@@ -152,9 +152,8 @@ public class BackNavController : MonoBehaviour
     {
         char[] delimiter1 = { '_' };
 
-        // IndexOf finds the first substring match, so a page whose name contains another page's
-        // name can match the wrong position.
-        int startindex = pageNavigationStr.IndexOf(string.Empty + Nameofsubstring);
+        // The last whole name that matches, so a page whose name contains this one is not cut.
+        int startindex = (pageNavigationStr + "_").LastIndexOf("_" + Nameofsubstring + "_") + 1;
 
         string[] stringSplit1 = pageNavigationStr.Split(delimiter1);
         int sindex = 0;
@@ -179,8 +178,8 @@ public class BackNavController : MonoBehaviour
 
         if (Ingamealert.Alerttobdisplay != "purchasedone")
         {
-            // sindex - 1 is -1 when the removed page is the first one in the string, and the array
-            // index throws.
+            // Every name is added with a leading '_', so entry 0 is empty and sindex is at least 1.
+            // For the only page open, sindex - 1 names no page and nothing is shown.
             _instance.StartCoroutine(Showobjectsnow(stringSplit1[sindex - 1], 0.5f));
         }
 

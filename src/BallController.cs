@@ -240,8 +240,8 @@ public class BallController : MonoBehaviour
             if (nextball)
             {
                 // With no bird behind, the new bird is placed two path points behind the bird
-                // ahead. That bird must be at index 2 or more, or the array index goes negative.
-                gob.GetComponent<BallController>().targetindex = nextball.GetComponent<BallController>().targetindex - 2;
+                // ahead, or on the first point when that is nearer than two points to the start.
+                gob.GetComponent<BallController>().targetindex = Mathf.Max(nextball.GetComponent<BallController>().targetindex - 2, 0);
                 gob.transform.position = GameController3.patharray[gob.GetComponent<BallController>().targetindex];
                 gob.transform.rotation = nextball.transform.rotation;
 
@@ -249,7 +249,7 @@ public class BallController : MonoBehaviour
             }
             else
             {
-                gob.GetComponent<BallController>().targetindex = targetindex - 2;
+                gob.GetComponent<BallController>().targetindex = Mathf.Max(targetindex - 2, 0);
                 gob.transform.position = GameController3.patharray[gob.GetComponent<BallController>().targetindex];
             }
             gob.transform.rotation = transform.rotation;
@@ -331,14 +331,14 @@ public class BallController : MonoBehaviour
         {
             if (nextball)
             {
-                targetindex = nextball.GetComponent<BallController>().targetindex - 2;
+                targetindex = Mathf.Max(nextball.GetComponent<BallController>().targetindex - 2, 0);
                 transform.position = GameController3.patharray[targetindex];
                 transform.rotation = nextball.transform.rotation;
                 MoveStepBack();
             }
             else
             {
-                targetindex = targetindex - 2;
+                targetindex = Mathf.Max(targetindex - 2, 0);
                 transform.position = GameController3.patharray[targetindex];
             }
         }
@@ -705,8 +705,8 @@ public class BallController : MonoBehaviour
     }
     Vector3 GetBackPoint()
     {
-        Vector3 pos = Vector3.zero;
-        // A negative index returns the world origin, not a path point.
+        Vector3 pos = GameController3.patharray[0];
+        // A negative index, or a step back past the first point, returns the first point.
         if (_backindex < 0) return pos;
         // When the path point is within one radius, the rest of the step carries on along the
         // previous segment. Example: 0.5 from the point leaves 0.7 along the next segment back.
@@ -730,7 +730,7 @@ public class BallController : MonoBehaviour
     }
     Vector3 GetBackPoint2(int _backInd)
     {
-        Vector3 pos = Vector3.zero;
+        Vector3 pos = GameController3.patharray[0];
         if (_backInd < 0) return pos;
         // Works the same as GetBackPoint but takes the index as a parameter. It still decrements
         // targetindex.

@@ -116,6 +116,7 @@ public class CanonSelection : PageAnimationBase
         {
             amntTxt.text = "Share";
             coinImage.SetActive(true);
+            shareTxt.SetActive(true);
         }
     }
 

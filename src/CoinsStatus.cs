@@ -28,10 +28,7 @@ public class CoinsStatus : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Unity never calls a method named Disable, so this does not run by itself.
-    /// </summary>
-    void Disable()
+    void OnDisable()
     {
 		StoreManager.coinsUpdatedEvent -= updateCoins;
     }

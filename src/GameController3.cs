@@ -74,8 +74,8 @@ public class GameController3 : MonoBehaviour
 			pObjs[i] = Instantiate(pathShowObj) as GameObject;
         }
 
-		// Alpha rises 0.3 per marker for the first 10, then falls 0.2, giving a bright middle with
-		// faded ends.
+		// Alpha rises 0.09 per marker for the first 10, to 1, then falls 0.1, giving a bright middle
+		// with faded ends.
 		float alpVal = 0.1f;
 		for (int i = 0; i < pObjs.Length; i++)
 		{
@@ -85,11 +85,11 @@ public class GameController3 : MonoBehaviour
 			
 			if(i < pObjs.Length * .5f)
 			{
-				alpVal += .3f;
+				alpVal += .09f;
 			}
 			else
 			{
-				alpVal -= .2f;
+				alpVal -= .1f;
 			}
 			
 		}

@@ -184,7 +184,15 @@ public class GameManagerType2 : MonoBehaviour
       PerformColorPower(i);
       AssignIndexesInOrder();
       resetIndexesAndNames();
+      updateMainBallIndex();
+      playAllBalls();
       return;
+    }
+    // With the tail on slot 0 there is no slot behind it, so the chain first moves forward one slot.
+    if (ballsArray[ballsArray.Count - 1].myPathIndex == 0)
+    {
+      IncreaseBallIndexesFrom(0);
+      ballsFilledArray[ballsArray[0].myPathIndex] = 1;
     }
     GameObject ball = poolSystem.InstantiateAPS("Ball");
     bll = ball.GetComponent<BallControlType2>();
@@ -348,7 +356,8 @@ public class GameManagerType2 : MonoBehaviour
   /// </summary>
   public void updateMainBallIndex(int myIndex = -100)
   {
-    int lastEmptyPos = 0;
+    if (ballsArray.Count == 0) { return; }
+    int lastEmptyPos = ballsFilledArray.Count - 1;
     BallControlType2.mainBallIndex = 0;
     int startCheckFrom = ballsArray[ballsArray.Count - 1].myPathIndex;
     Debug.Log(" startCheckFrom " + startCheckFrom + " " + ballsArray[ballsArray.Count - 1].name + " val" + ballsFilledArray[startCheckFrom]);
@@ -360,7 +369,7 @@ public class GameManagerType2 : MonoBehaviour
     {
       if (ballsFilledArray[a] == 0)
       {
-        // If no empty slot is found, lastEmptyPos stays 0.
+        // If no empty slot is found, lastEmptyPos stays on the last slot.
         lastEmptyPos = a - 1;
         break;
       }
@@ -453,10 +462,12 @@ public class GameManagerType2 : MonoBehaviour
     Debug.Log(" remove all with color index " + colorToDestroy);
     for (int a = 0; a < ballsArray.Count; a++)
     {
-      // Only the objects are returned to the pool; ballsArray keeps its entries.
+      // The balls go back to the pool, out of ballsArray, and their slots are emptied.
       if (ballsArray[a].colorIndex == colorToDestroy)
       {
         ballsArray[a].gameObject.DestroyAPS();
+        ReplaceFillVal(ballsArray[a].myPathIndex, 0, false);
+        ballsArray.RemoveAt(a--);
       }
     }
   }

@@ -125,6 +125,7 @@ public class Ingamealert : MonoBehaviour
         if (thisobj)
         {
             Alerttobdisplay = message;
+            thisobj.SetActive(false);
             thisobj.SetActive(true);
         }
     }

@@ -119,17 +119,33 @@ public class LevelComplete : PageAnimationBase
         return path;
     }
 
+    int coinsLeft;
+
     /// <summary>
     /// Adds the reward one coin at a time, every 0.02 s. For 3 stars that is 90 coins over about
     /// 1.8 s.
     /// </summary>
     IEnumerator CoinsUpdate(int _randVal)
     {
+        coinsLeft = 30 * _randVal;
         yield return new WaitForSeconds(1.0f);
         for (int i = 0; i < 30 * _randVal; i++)
         {
             yield return new WaitForSeconds(0.02f);
             StoreManager.AddCoins(1, false);
+            coinsLeft--;
+        }
+    }
+
+    /// <summary>
+    /// Leaving the page stops the count, so the coins it has not added yet are added at once.
+    /// </summary>
+    void OnDisable()
+    {
+        if (coinsLeft > 0)
+        {
+            StoreManager.AddCoins(coinsLeft, false);
+            coinsLeft = 0;
         }
     }
 

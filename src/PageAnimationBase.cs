@@ -266,10 +266,10 @@ public class PageAnimationBase : MonoBehaviour
 	public void UpdatePageStatus()
 	{
         Debug.Log("-- UpdatePageStatus "+BackNavController.pageNavigationStr);
+        BackNavController.backfunctionEvent -= checkBack;
         BackNavController.backfunctionEvent += checkBack;
-        // This is a substring test on an underscore-joined string. A name contained in another
-        // page's name counts as already present.
-        if (BackNavController.pageNavigationStr.Contains(""+gameObject.name)==false)
+        // Each name in the underscore-joined string is matched whole, with its underscores.
+        if ((BackNavController.pageNavigationStr + "_").Contains("_"+gameObject.name+"_")==false)
         {
             //now add
             BackNavController.pageNavigationStr = BackNavController.pageNavigationStr + "_" + gameObject.name;
@@ -330,6 +330,11 @@ public class PageAnimationBase : MonoBehaviour
     //when back btn pressed
     void checkBack()
     {
+    }
+
+    void OnDestroy()
+    {
+        BackNavController.backfunctionEvent -= checkBack;
     }
 
     public virtual void backClose()

@@ -112,6 +112,24 @@ public class InGameTests : Play
     }
 
     [Fact]
+    public void InsertingAtThePathStartKeepsBirdsOnThePath()
+    {
+        StartLevel(1);
+        Run("wait 2.05");
+        CanonType3.newBallSkin = 1;
+        Ball("Ball0").AddBallHere("Back");
+        Assert.Equal(GameController3.patharray[0], Ball("Ball1").transform.position);
+
+        StartLevel(1);
+        Run("wait 6.1");
+        BallController tail = Chain().Last();
+        Assert.Equal(1, tail.targetindex);
+        tail.nextball.GetComponent<BallController>().AddBallHere("Back");
+        Run("wait 0.05");
+        Assert.InRange(Vector3.Distance(GameController3.patharray[0], tail.transform.position), 0, 0.1f);
+    }
+
+    [Fact]
     public void CannonOffersOnlyColoursLeftOnTheChain()
     {
         Level1Running();
@@ -226,6 +244,17 @@ public class InGameTests : Play
         WinConditions.CheckTargetCompleteStatus();
         Assert.DoesNotContain("-------------", Run("wait 3"));
         Assert.Contains("scene: level selection loaded", Run("button LevelComNew NextLevel", "wait 1"));
+
+        // Leaving the win page before its count ends still adds the whole reward.
+        int coins = StoreManager.GetCoins();
+        Level1Running();
+        WinConditions.targBallsData = new[] { 3, 0, 0, 0, 0 };
+        CanonType3.newBallSkin = 0;
+        Ball("Ball2").AddBallHere("Front");
+        Run("wait 3.6");
+        stars = LevelComplete.obj.stars.Count(s => s.activeSelf);
+        Run("button LevelComNew NextLevel", "wait 1");
+        Assert.Equal(coins + 30 * stars, StoreManager.GetCoins());
     }
 
     [Fact]

@@ -91,6 +91,34 @@ public class PrototypeTests : Play
     }
 
     [Fact]
+    public void TypeTwoInsertOnTheFirstSlotColourPowerAndAWholeChainBurst()
+    {
+        Launch();
+        Run("scene GameManagerType2", "wait 0.3");
+        for (int i = 0; i < 20; i++) Chain2[i].colorIndex = (CanonType2.newBallSkin + 1 + i % 2) % 4;
+        Assert.DoesNotContain("Error", Run("click ball10", "wait 0.2"));
+        Assert.Equal(21, Chain2.Count);
+        for (int i = 1; i < 21; i++) Assert.Equal(Chain2[i - 1].myPathIndex - 1, Chain2[i].myPathIndex);
+
+        Launch();
+        Run("scene GameManagerType2", "wait 1");
+        for (int i = 0; i < 20; i++) Chain2[i].colorIndex = i % 4;
+        CanonType2.currentBallType = CanonType2.ballType.color;
+        Run("click ball5");
+        Assert.Equal(15, Chain2.Count);
+        Assert.Equal(15, Object.FindObjectsOfType<BallControlType2>().Length);
+        Vector3 tail = Chain2[14].transform.position;
+        Run("wait 0.5");
+        Assert.NotEqual(tail, Chain2[14].transform.position);
+
+        Launch();
+        Run("scene GameManagerType2", "wait 1");
+        foreach (var b in Chain2) b.colorIndex = CanonType2.newBallSkin;
+        Assert.DoesNotContain("Error", Run("click ball5", "wait 0.5"));
+        Assert.Empty(Chain2);
+    }
+
+    [Fact]
     public void TypeTwoPairDoesNotBurstAndTheLastSlotRemovesBalls()
     {
         Launch();
