@@ -363,7 +363,8 @@ public class PageAnimationBase : MonoBehaviour
 
     public void Open(bool needStoreBtn = true,bool needSetttingBtn = false)
 	{
-        
+        // A close still sliding out must not hide the page once it is open again.
+        CancelInvoke("DisableIt");
 		StartCoroutine (playSlideInOutSounds (0.2f,0));
 
 		ResetPosesAndScales ();
