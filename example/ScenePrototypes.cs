@@ -37,7 +37,7 @@ public static partial class Scenes
         return go;
     }
 
-    // Job 18: ten balls on a DOTween path around the cannon, seen from above.
+    // Ten balls on a DOTween path around the cannon, seen from above.
     static void ChainType1()
     {
         MainCamera(new Vector3(0, 20, 0), new Vector3(90, 0, 0), 10);
@@ -51,7 +51,7 @@ public static partial class Scenes
         canon.GManager = gm;
     }
 
-    // Job 19: a hundred slots on a path around the cannon, pooled balls stepping along them.
+    // A hundred slots on a path around the cannon, pooled balls stepping along them.
     static void ChainType2()
     {
         MainCamera(new Vector3(0, 20, 0), new Vector3(90, 0, 0), 18);
@@ -74,7 +74,7 @@ public static partial class Scenes
         canon.dummyBallRendNext = SpriteObj("nextBall", canon.transform, 0, 0, -1).GetComponent<Renderer>();
     }
 
-    // Job 20: a path sampled into points, and an object that walks them.
+    // A path sampled into points, and an object that walks them.
     static void CreatePathScene()
     {
         CreatePath cp = Add<CreatePath>(Obj("CreatePath"));
@@ -86,7 +86,7 @@ public static partial class Scenes
         Add<FollowMyPoints>(SpriteObj("Follower", null, -6, -4));
     }
 
-    // Job 21: the tween, path, drag and clone demos.
+    // The tween, path, drag and clone demos.
     static DragTarget Draggable(string name, float x, float y)
     {
         MainCamera(new Vector3(0, 0, -10), Vector3.zero, 5);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 13 and 22: a level from its start to its end, and the chain's rules.</summary>
+/// <summary>A level from its start to its end, and the chain's rules.</summary>
 public class InGameTests : Play
 {
     void StartLevel(int level, int canon = 0, params string[] prefs)

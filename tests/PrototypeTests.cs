@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 18-21: the two older chain scenes, path sampling and following, the tween and drag demos.</summary>
+/// <summary>The two older chain scenes, path sampling and following, the tween and drag demos.</summary>
 public class PrototypeTests : Play
 {
     static List<BaseElement> Chain1 => GameManager._instance.myBalls;
