@@ -71,7 +71,7 @@ public class GameController3 : MonoBehaviour
 		pObjs[0] = pathShowObj;
 		for (int i = 1; i < pObjs.Length; i++)
         {
-			pObjs[i] = Instantiate(pathShowObj) as GameObject;
+			pObjs[i] = Instantiate(pathShowObj);
         }
 
 		// Alpha rises 0.09 per marker for the first 10, to 1, then falls 0.1, giving a bright middle
@@ -177,7 +177,7 @@ public class GameController3 : MonoBehaviour
     /// </summary>
     public static GameObject CreateBall()
     {
-		GameObject newBC = Instantiate(obj.Ball) as GameObject;
+		GameObject newBC = Instantiate(obj.Ball);
 
         newBC.SetActive(true);
         newBC.name = "Ball" + ballNumb;

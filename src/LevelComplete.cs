@@ -94,7 +94,7 @@ public class LevelComplete : PageAnimationBase
         for (int i = 0; i < 10; i++)
         {
             yield return new WaitForSeconds(0.1f);
-            GameObject tempObj = (GameObject)Instantiate(coinObj);
+            GameObject tempObj = Instantiate(coinObj);
             tempObj.transform.parent = coinObj.transform.parent;
             tempObj.transform.localPosition = coinObj.transform.localPosition;
             tempObj.transform.localScale = coinObj.transform.localScale;

@@ -50,7 +50,7 @@ public class LevelTargetPage : MonoBehaviour
 
             scoreObj.GetComponentInChildren<Text>().text = "" + WinConditions.targetScore;
 
-            txtFields.Add(scoreObj.gameObject);
+            txtFields.Add(scoreObj);
             textTarget.text = "Score the below target";
         }
 
@@ -87,7 +87,7 @@ public class LevelTargetPage : MonoBehaviour
             // Substring(3, 5) takes "mm:ss" from "hh:mm:ss"; a target of 95 s shows "01:35".
             TimeSpan t = new TimeSpan(0, 0, WinConditions.targetTime);
             timerObj.GetComponentInChildren<Text>().text = "" + t.ToString().Substring(3, 5);
-            txtFields.Add(timerObj.gameObject);
+            txtFields.Add(timerObj);
         }
 
 
@@ -123,7 +123,7 @@ public class LevelTargetPage : MonoBehaviour
         {
             if (WinConditions.targBallsData[i] > 0)
             {
-                GameObject go = Instantiate(targBallRef) as GameObject;
+                GameObject go = Instantiate(targBallRef);
                 go.SetActive(true);
 
                 go.transform.SetParent(transform);

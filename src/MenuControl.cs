@@ -42,7 +42,7 @@ public class MenuControl : MonoBehaviour {
 		GameObject[] pObjs = new GameObject[5];
 		pObjs [0] = pathShowObj;
 		for (int i=1; i<pObjs.Length; i++) {
-			pObjs [i] = Instantiate (pathShowObj) as GameObject;
+			pObjs [i] = Instantiate (pathShowObj);
 		}
 		float alpVal = 0.1f;
 		// With 5 objects the alphas come out as 0.1, 0.4, 0.7, 1.0, 0.8, so the trail is brightest
@@ -131,7 +131,7 @@ public class MenuControl : MonoBehaviour {
 		pObjs [0] = pathShowObj;
 		for (int i=1; i<pObjs.Length; i++) {
 			// pathBirdObjs needs at least 10 entries; index 0 is never read.
-			pObjs [i] = Instantiate (pathBirdObjs [i]) as GameObject;
+			pObjs [i] = Instantiate (pathBirdObjs [i]);
 			pObjs [i].SetActive (true);
 			pObjs [i].transform.position = patharray [0];
 			iTween.MoveTo (pObjs[i],iTween.Hash("Path",patharray,"time",2,"delay",i*0.22f,"easeType",iTween.EaseType.linear));

@@ -229,7 +229,7 @@ public class PageAnimationBase : MonoBehaviour
     public void Buttonanim(GameObject Buttonobj,float myDelay)
     {
 
-        iTween.ScaleFrom(Buttonobj.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.3, "delay", myDelay, "easetype", "easeoutback"));
+        iTween.ScaleFrom(Buttonobj, iTween.Hash("scale", Vector3.zero, "time", 0.3, "delay", myDelay, "easetype", "easeoutback"));
         StartCoroutine(Checkjellyloop(Buttonobj, myDelay + 0.9f));
         Invoke("Getalljellybtns", myDelay + 0.9f);
     }
@@ -322,7 +322,7 @@ public class PageAnimationBase : MonoBehaviour
 		this.gameObject.SetActive (false);
         if (Poup2)
         {
-            iTween.Stop(Poup2.gameObject);
+            iTween.Stop(Poup2);
             Poup2.SetActive(false);
         }
     }
@@ -388,7 +388,7 @@ public class PageAnimationBase : MonoBehaviour
         if (Poup2)
         {
             Poup2.SetActive(true);
-            iTween.MoveFrom(Poup2.gameObject, hashTabnew1);
+            iTween.MoveFrom(Poup2, hashTabnew1);
         }
 
         thisDelay = 0;
@@ -397,7 +397,7 @@ public class PageAnimationBase : MonoBehaviour
 
             for (int i = 0; i < btns.Length; i++)
             {
-                Buttonanim(btns[i].gameObject, (totTime + thisDelay));
+                Buttonanim(btns[i], (totTime + thisDelay));
                 thisDelay = thisDelay + 0.1f;
             }
 
@@ -441,7 +441,7 @@ public class PageAnimationBase : MonoBehaviour
 
         if (Poup2)
         {
-            iTween.MoveTo(Poup2.gameObject, hashTabnew2);
+            iTween.MoveTo(Poup2, hashTabnew2);
         }
 
         // The dim background hides at once, not after the slide-out.

@@ -18,7 +18,7 @@ public class PowerUpsManager : MonoBehaviour
 		// picked; an empty array makes this index fail.
 		Vector3 pos = powerPoses [Random.Range (0, powerPoses.Length)].position;
 	
-		PowerUp powerUPGO = (PoolingSystem.Instance.InstantiateAPS ("PowerUp", pos, Quaternion.identity) as GameObject).GetComponent<PowerUp>();
+		PowerUp powerUPGO = PoolingSystem.Instance.InstantiateAPS ("PowerUp", pos, Quaternion.identity).GetComponent<PowerUp>();
 		// Range(0,4) gives 0 to 3, so colorChanger is never spawned here.
 		int i = Random.Range(0,4);
 		if (i == 0)

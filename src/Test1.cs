@@ -17,7 +17,7 @@ public class Test1 : MonoBehaviour {
 
 		once = true ;
 
-		GameObject newTile = (GameObject)Instantiate (gameObject );
+		GameObject newTile = Instantiate (gameObject );
 		
 		newTile.transform.position = Vector3.one * 100f;	
 		newTile.transform.position = transform.position ;
