@@ -121,10 +121,10 @@ public class CanonType2 : MonoBehaviour
     tempBall.GetComponent<Rigidbody>().AddForce(direction * 200);
 
 
-    StartCoroutine(distroyDestroy(tempBall));
+    StartCoroutine(DelayDestroy(tempBall));
   }
 
-  IEnumerator distroyDestroy(GameObject dummyBall)
+  IEnumerator DelayDestroy(GameObject dummyBall)
   {
     yield return new WaitForSeconds(timeToAdd);
     dummyBall.DestroyAPS();

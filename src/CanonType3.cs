@@ -200,7 +200,7 @@ public class CanonType3 : MonoBehaviour
         IngameSounds.obj.PlayInGameSound(IngameSounds.canonSound);
     }
 
-    IEnumerator distroyDestroy(GameObject dummyBall)
+    IEnumerator DelayDestroy(GameObject dummyBall)
     {
         yield return new WaitForSeconds(timeToAdd);
         dummyBall.DestroyAPS();

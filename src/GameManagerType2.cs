@@ -291,13 +291,13 @@ public class GameManagerType2 : MonoBehaviour
       ballsArray[a].myPathIndex += 1;
     }
 
-    foreach (BallControlType2 bull in ballsMatched)
+    foreach (BallControlType2 ball in ballsMatched)
     {
-      GameObject obj = poolSystem.InstantiateAPS("SmallBlast", bull.transform.position, bull.transform.rotation);
-      bull.gameObject.DestroyAPS();
-      ReplaceFillVal(bull.myPathIndex, 0, false);
-      ballsArray.Remove(bull);
-      StartCoroutine(DelayDestroy(obj.gameObject));
+      GameObject blast = poolSystem.InstantiateAPS("SmallBlast", ball.transform.position, ball.transform.rotation);
+      ball.gameObject.DestroyAPS();
+      ReplaceFillVal(ball.myPathIndex, 0, false);
+      ballsArray.Remove(ball);
+      StartCoroutine(DelayDestroy(blast));
     }
     AssignIndexesInOrder();
     ballsMatched.Clear();
