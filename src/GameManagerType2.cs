@@ -57,7 +57,7 @@ public class GameManagerType2 : MonoBehaviour
   private void CreateBallPoints()
   {
     float createPercentile = 0f;
-    int inDex = 0;
+    int pointIndex = 0;
     // Sized totalPoints + 1 because float steps of duration / totalPoints can leave one extra pass
     // before the loop ends.
     ballPoses = new Vector3[totalPoints + 1];
@@ -65,22 +65,22 @@ public class GameManagerType2 : MonoBehaviour
 
     while (createPercentile < duration)
     {
-      Transform tt = Instantiate(point);  //createPoint at interval
+      Transform ballPoint = Instantiate(point);  //createPoint at interval
       // The tween is only a sampler: DOGoto jumps it to each fraction, and the pose read is stored
       // as that slot.
-      thisTween = tt.DOLocalPath(waypoints, duration, pathType, PathMode.Full3D, 10).SetOptions(false).SetLookAt(.001f);
+      thisTween = ballPoint.DOLocalPath(waypoints, duration, pathType, PathMode.Full3D, 10).SetOptions(false).SetLookAt(.001f);
       thisTween.SetEase(Ease.Linear);
       // With duration 1 and 100 points each slot is 0.01 of the path apart.
       createPercentile += duration / totalPoints;
-      tt.DOGoto(createPercentile);
-      ballPoses[inDex] = tt.position;
-      ballPoints.Add(tt.gameObject);
-      ballRotations[inDex] = tt.rotation;
+      ballPoint.DOGoto(createPercentile);
+      ballPoses[pointIndex] = ballPoint.position;
+      ballPoints.Add(ballPoint.gameObject);
+      ballRotations[pointIndex] = ballPoint.rotation;
 
-      tt.parent = ballsPointsContainer.transform;
+      ballPoint.parent = ballsPointsContainer.transform;
 
-      tt.name = "ballPoint" + inDex;
-      inDex++;
+      ballPoint.name = "ballPoint" + pointIndex;
+      pointIndex++;
 
       ballsFilledArray.Add(0);
     }
@@ -213,9 +213,9 @@ public class GameManagerType2 : MonoBehaviour
     CheckMatchAndAdjust(i);
   }
 
-  public void CheckMatchAndAdjust(int indeX)
+  public void CheckMatchAndAdjust(int index)
   {
-    CheckMatch(indeX);
+    CheckMatch(index);
     updateMainBallIndex();
     playAllBalls();
   }
@@ -231,7 +231,6 @@ public class GameManagerType2 : MonoBehaviour
     bool leftChecked = false;
     bool rightChecked = false;
     ballsMatched = new List<BallControlType2>();
-    int total = 0;
     while (!leftChecked)
     {
       if (val != 0 && ballsArray[val].colorIndex == ballsArray[val - 1].colorIndex)
@@ -312,11 +311,6 @@ public class GameManagerType2 : MonoBehaviour
 
   private void resetIndexesAndNames()
   {
-    int initIndex = 0;
-    if (ballsArray.Count > 0)
-    {
-      initIndex = ballsArray[0].myPathIndex;
-    }
     for (int a = 0; a < ballsArray.Count; a++)
     {
       ballsArray[a].name = "ball" + a;
@@ -357,7 +351,7 @@ public class GameManagerType2 : MonoBehaviour
   public void updateMainBallIndex(int myIndex = -100)
   {
     if (ballsArray.Count == 0) { return; }
-    int lastEmptyPos = ballsFilledArray.Count - 1;
+    int lastFilledPos = ballsFilledArray.Count - 1;
     BallControlType2.mainBallIndex = 0;
     int startCheckFrom = ballsArray[ballsArray.Count - 1].myPathIndex;
     Debug.Log(" startCheckFrom " + startCheckFrom + " " + ballsArray[ballsArray.Count - 1].name + " val" + ballsFilledArray[startCheckFrom]);
@@ -369,15 +363,15 @@ public class GameManagerType2 : MonoBehaviour
     {
       if (ballsFilledArray[a] == 0)
       {
-        // If no empty slot is found, lastEmptyPos stays on the last slot.
-        lastEmptyPos = a - 1;
+        // If no empty slot is found, lastFilledPos stays on the last slot.
+        lastFilledPos = a - 1;
         break;
       }
     }
     for (int a = ballsArray.Count - 1; a >= 0; a--)
     {
-      Debug.Log("my Idex in the path= " + ballsArray[a].myPathIndex + " name=" + ballsArray[a].name + " targ " + lastEmptyPos);
-      if (ballsArray[a].myPathIndex == lastEmptyPos)
+      Debug.Log("my Idex in the path= " + ballsArray[a].myPathIndex + " name=" + ballsArray[a].name + " targ " + lastFilledPos);
+      if (ballsArray[a].myPathIndex == lastFilledPos)
       {
         BallControlType2.mainBallIndex = ballsArray[a].ballIndex;
         Debug.Log(" ---- now main ball is= " + BallControlType2.mainBallIndex + " name= " + ballsArray[a].name);
