@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
 
 	
 
-	private int i;
+	private int ballsCreated;
 	private int totalToCreate = 10;
 	private float timeGap = 0.012f;
 
@@ -55,18 +55,18 @@ public class GameManager : MonoBehaviour
 	{
 		// The waypoints from CreateWayPoints are already set by the time this first wait ends.
 		yield return new WaitForSeconds(1f);
-		while (i < totalToCreate)
+		while (ballsCreated < totalToCreate)
 		{
 			BaseElement gob = Instantiate(baseBall);
-			gob.myIndex = i;
+			gob.myIndex = ballsCreated;
 
 			gob.findNeighbours();
 
 			gob.transform.position = waypoints[0];
 
 			gob.AddTween(waypoints, duration);
-			gob.transform.name = "ball" + i;
-			i++;
+			gob.transform.name = "ball" + ballsCreated;
+			ballsCreated++;
 
 			myBalls.Add(gob);
 
@@ -106,10 +106,10 @@ public class GameManager : MonoBehaviour
 	public void AddNewBallAt(int index)
 	{
 		StopAllBalls();
-		int i1 = i;
-		// The field i is overwritten for the duration of the insert and restored at the end; the
-		// insert itself never reads it.
-		i = duration;
+		int savedBallsCreated = ballsCreated;
+		// The field ballsCreated is overwritten for the duration of the insert and restored at the
+		// end; the insert itself never reads it.
+		ballsCreated = duration;
 
 		BaseElement gob = Instantiate(baseBall);
 		gob.myIndex = index;
@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour
 		gob.isPaused = false;
 		gob.FindNeighboursMatch();
 
-		i = i1;
+		ballsCreated = savedBallsCreated;
 	}
 
 
@@ -210,12 +210,12 @@ public class GameManager : MonoBehaviour
 	/// <summary>
 	/// Hit radius is 0.3 world units, measured in the z = 0 plane.
 	/// </summary>
-	public void SelectTheBall(Vector3 poss)
+	public void SelectTheBall(Vector3 pos)
 	{
-		poss.z = 0;
+		pos.z = 0;
 		foreach (BaseElement b in myBalls)
 		{
-			if (Vector3.Distance(poss, b.transform.position) < 0.3f)
+			if (Vector3.Distance(pos, b.transform.position) < 0.3f)
 			{
 				Debug.Log("--  may be selected name " + b.name);
 			}

@@ -23,11 +23,11 @@ public class LevelSelection : MonoBehaviour
     {
         // Writing back the value just read stores the default of 0 when no value has been saved
         // yet.
-        int tempLevel = PlayerPrefManager.getIntVal(PlayerPrefManager.levelsUnlocked, 0);
-        PlayerPrefManager.setIntVal(PlayerPrefManager.levelsUnlocked, tempLevel);
+        int unlockedLevel = PlayerPrefManager.getIntVal(PlayerPrefManager.levelsUnlocked, 0);
+        PlayerPrefManager.setIntVal(PlayerPrefManager.levelsUnlocked, unlockedLevel);
         levels = levelsObject.GetComponentsInChildren<LevelObject>();
 
-        Debug.Log("Levels Unlocked=" + tempLevel);
+        Debug.Log("Levels Unlocked=" + unlockedLevel);
 
         for (int i = 0; i < levels.Length; i++)
         {
@@ -35,21 +35,21 @@ public class LevelSelection : MonoBehaviour
             levels[i].SetSatus();
         }
 
-        // Levels up to and including tempLevel are open. For example, tempLevel 2 unlocks levels
-        // 0–2.
-        for (int i = tempLevel + 1; i < levels.Length; i++)
+        // Levels up to and including unlockedLevel are open. For example, unlockedLevel 2 unlocks
+        // levels 0–2.
+        for (int i = unlockedLevel + 1; i < levels.Length; i++)
         {
             levels[i].isLock = true;
             levels[i].SetSatus();
         }
 
-        // levelStandVals needs an entry for every possible tempLevel, or the array index throws.
-        levelsObject.transform.position = new Vector3(levelStandVals[tempLevel],
+        // levelStandVals needs an entry for every possible unlockedLevel, or the array index throws.
+        levelsObject.transform.position = new Vector3(levelStandVals[unlockedLevel],
             levelsObject.transform.position.y, levelsObject.transform.position.z);
 
-        if (tempLevel < levels.Length)
+        if (unlockedLevel < levels.Length)
         {
-            Icon.transform.position = levels[tempLevel].lockObject.transform.position + Icon.transform.forward * 20;
+            Icon.transform.position = levels[unlockedLevel].lockObject.transform.position + Icon.transform.forward * 20;
         }
 
         Icon.transform.parent = levelsObject.transform;

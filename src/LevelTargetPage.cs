@@ -97,24 +97,24 @@ public class LevelTargetPage : MonoBehaviour
         newPos -= transform.up * 90;
         newPos -= transform.right * 300;
 
-        int totalInitializes = 0;
+        int ballTargetCount = 0;
         for (int i = 0; i < WinConditions.targBallsData.Length; i++)
         {
             if (WinConditions.targBallsData[i] > 0)
             {
-                totalInitializes += 1;
+                ballTargetCount += 1;
             }
         }
 
-        if (totalInitializes == 1)
+        if (ballTargetCount == 1)
         {
             newPos += transform.right * 170;
         }
-        else if (totalInitializes == 2)
+        else if (ballTargetCount == 2)
         {
             newPos += transform.right * 120;
         }
-        else if (totalInitializes == 3)
+        else if (ballTargetCount == 3)
         {
             newPos += transform.right * 50;
         }
