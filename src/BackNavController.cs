@@ -103,7 +103,7 @@ public class BackNavController : MonoBehaviour
         {
             for (int index = 0; index < Totalobjs.Count; index++)
             {
-                if (Totalobjs[index].name == string.Empty + objecttoshow)
+                if (Totalobjs[index].name == objecttoshow)
                 {
                     Totalobjs[index].SetActive(true);
 
@@ -150,37 +150,37 @@ public class BackNavController : MonoBehaviour
     /// </summary>
     public static void Trimstring(string Nameofsubstring)
     {
-        char[] delimiter1 = { '_' };
+        char[] delimiter = { '_' };
 
         // The last whole name that matches, so a page whose name contains this one is not cut.
         int startindex = (pageNavigationStr + "_").LastIndexOf("_" + Nameofsubstring + "_") + 1;
 
-        string[] stringSplit1 = pageNavigationStr.Split(delimiter1);
+        string[] pageNames = pageNavigationStr.Split(delimiter);
         int sindex = 0;
-        for (int i = 0; i < stringSplit1.Length; i++)
+        for (int i = 0; i < pageNames.Length; i++)
         {
-            if (stringSplit1[i] == Nameofsubstring)
+            if (pageNames[i] == Nameofsubstring)
             {
                 sindex = i;
             }
         }
-        string temp1 = pageNavigationStr.Remove(startindex, stringSplit1[sindex].Length);
-        char[] clist = temp1.ToCharArray();
+        string trimmed = pageNavigationStr.Remove(startindex, pageNames[sindex].Length);
+        char[] clist = trimmed.ToCharArray();
         if (startindex > 0 && clist[startindex - 1] == '_')
         {
-            temp1 = temp1.Remove(startindex - 1, 1);
+            trimmed = trimmed.Remove(startindex - 1, 1);
         }
 
-        pageNavigationStr = temp1;
+        pageNavigationStr = trimmed;
 
 
-        Removelist(stringSplit1[sindex]);
+        Removelist(pageNames[sindex]);
 
         if (Ingamealert.Alerttobdisplay != "purchasedone")
         {
             // Every name is added with a leading '_', so entry 0 is empty and sindex is at least 1.
             // For the only page open, sindex - 1 names no page and nothing is shown.
-            _instance.StartCoroutine(Showobjectsnow(stringSplit1[sindex - 1], 0.5f));
+            _instance.StartCoroutine(Showobjectsnow(pageNames[sindex - 1], 0.5f));
         }
 
         _instance.StartCoroutine(Checklevelstatus(Nameofsubstring));
@@ -224,8 +224,6 @@ public class BackNavController : MonoBehaviour
         if (pageNavigationStr.Length > 0)
         {
             char[] delimiterlast = { '_' };
-
-            int startindexlast = pageNavigationStr.IndexOf(string.Empty + pageNavigationStr);
 
             string[] stringSplit = pageNavigationStr.Split(delimiterlast);
             if (stringSplit.Length > 0)
