@@ -178,9 +178,9 @@ public class AdsManager : MonoBehaviour
     }
 
 
-    public void UnlockAchivement(string accNumber)
+    public void UnlockAchivement(string achievementId)
     {
-        PlayGameServices.unlockAchievement(accNumber);
+        PlayGameServices.unlockAchievement(achievementId);
     }
 #if UNITY_ANDROID
 

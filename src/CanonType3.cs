@@ -140,10 +140,10 @@ public class CanonType3 : MonoBehaviour
         if (Input.GetMouseButtonUp(0) && shootDelay <= 0 && PathClear)
         {
             iTween.ScaleTo(canonGraphic.gameObject, iTween.Hash("y", 3.0f, "x",2.5f, "time", 0.5f));
-            Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            temp.y = 0;
+            Vector3 tapPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            tapPoint.y = 0;
 
-            aimPoint.position = temp;
+            aimPoint.position = tapPoint;
             // The model's forward axis is offset by 90 degrees, hence the extra yaw after LookAt.
             transform.LookAt(aimPoint);
             Vector3 angles = transform.eulerAngles;

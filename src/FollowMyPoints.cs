@@ -25,14 +25,14 @@ public class FollowMyPoints : MonoBehaviour {
 	}
 
 	bool isReachedPoint(Vector3 targPos){
-		bool isRea = false;
+		bool isReached = false;
 
 		if (Vector3.Distance (transform.position, targPos) < 0.1f) {
-			isRea = true;
+			isReached = true;
 		}
 
 
-		return isRea;
+		return isReached;
 	}
 
 

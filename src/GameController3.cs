@@ -208,9 +208,9 @@ public class GameController3 : MonoBehaviour
     {
         clrs = new List<int>();
 
-        BallController[] bClrs = FindObjectsOfType<BallController>();
+        BallController[] balls = FindObjectsOfType<BallController>();
 
-        foreach (BallController bc in bClrs)
+        foreach (BallController bc in balls)
         {
             if (!clrs.Contains(bc.bcolor))
             {
@@ -307,8 +307,8 @@ public class GameController3 : MonoBehaviour
 
         StartCoroutine(UnFreeze(allbcs));
 
-        GameObject fleEff = EffectsController.instance.ShowEffect("FreezeEffect");
-        fleEff.transform.position = Camera.main.transform.position - new Vector3(0,10,0);
+        GameObject freezeEffect = EffectsController.instance.ShowEffect("FreezeEffect");
+        freezeEffect.transform.position = Camera.main.transform.position - new Vector3(0,10,0);
     }
 
     /// <summary>

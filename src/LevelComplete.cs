@@ -50,10 +50,10 @@ public class LevelComplete : PageAnimationBase
 
         // Random.Range with int bounds excludes the upper bound, so this gives 1 to 3. The stars
         // and starEffcts arrays need at least 3 entries.
-        int rndVal = Random.Range(1, 4);
-        Debug.Log(" random Stars " + rndVal);
+        int starCount = Random.Range(1, 4);
+        Debug.Log(" random Stars " + starCount);
 
-        for (int i = 0; i < rndVal; i++)
+        for (int i = 0; i < starCount; i++)
         {
             stars[i].SetActive(true);
             iTween.ScaleTo(stars[i], iTween.Hash("scale", Vector3.one, "time", 1.0f, "delay", i * .5f,
@@ -70,8 +70,8 @@ public class LevelComplete : PageAnimationBase
             Invoke("showAd", gameConfigs.LcAdDelay);
         }
 
-        StartCoroutine(ScoresUpdate(rndVal));
-        StartCoroutine(CoinsUpdate(rndVal));
+        StartCoroutine(ScoresUpdate(starCount));
+        StartCoroutine(CoinsUpdate(starCount));
         if (AdsManager.mee)
         {
             AdsManager.mee.PushLeaderBoardScore(WinConditions.levelScore);
@@ -86,10 +86,10 @@ public class LevelComplete : PageAnimationBase
     /// Shows the coin total at once, then flies 10 decorative coins to the counter. These coins do
     /// not change the balance.
     /// </summary>
-    IEnumerator ScoresUpdate(int _randVal)
+    IEnumerator ScoresUpdate(int starCount)
     {
         scoreTxt.text = WinConditions.levelScore.ToString();
-        coinsTxt.text = (30 * _randVal).ToString();
+        coinsTxt.text = (30 * starCount).ToString();
         yield return new WaitForSeconds(1.0f);
         for (int i = 0; i < 10; i++)
         {
@@ -125,11 +125,11 @@ public class LevelComplete : PageAnimationBase
     /// Adds the reward one coin at a time, every 0.02 s. For 3 stars that is 90 coins over about
     /// 1.8 s.
     /// </summary>
-    IEnumerator CoinsUpdate(int _randVal)
+    IEnumerator CoinsUpdate(int starCount)
     {
-        coinsLeft = 30 * _randVal;
+        coinsLeft = 30 * starCount;
         yield return new WaitForSeconds(1.0f);
-        for (int i = 0; i < 30 * _randVal; i++)
+        for (int i = 0; i < 30 * starCount; i++)
         {
             yield return new WaitForSeconds(0.02f);
             StoreManager.AddCoins(1, false);

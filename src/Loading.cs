@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class Loading : MonoBehaviour
 {
     public static Loading _instance;
-    private static GameObject newobj;
+    private static GameObject loadingCanvas;
     public static Loading Instace
     {
         get
@@ -21,9 +21,9 @@ public class Loading : MonoBehaviour
             {
                 _instance = new GameObject().AddComponent<Loading>();
 
-                newobj = (GameObject)Instantiate(Resources.Load("Canvas_Loading"));
+                loadingCanvas = (GameObject)Instantiate(Resources.Load("Canvas_Loading"));
 
-                newobj.transform.parent = _instance.transform;
+                loadingCanvas.transform.parent = _instance.transform;
                 _instance.gameObject.AddComponent<DontDestroy>();
             }
 
@@ -32,14 +32,14 @@ public class Loading : MonoBehaviour
     }
 
     /// <summary>
-    /// newobj is set only when the getter creates the instance. A Loading placed in the scene
-    /// leaves it null.
+    /// loadingCanvas is set only when the getter creates the instance. A Loading placed in the
+    /// scene leaves it null.
     /// </summary>
-    public void LoadLevel(string str, bool needHelp = true)
+    public void LoadLevel(string sceneName, bool needHelp = true)
     {
-        newobj.SetActive(true);
-        newobj.GetComponent<LoadingHelps>().Show(needHelp);
-        Application.LoadLevelAsync(str);
+        loadingCanvas.SetActive(true);
+        loadingCanvas.GetComponent<LoadingHelps>().Show(needHelp);
+        Application.LoadLevelAsync(sceneName);
     }
 
     /// <summary>
@@ -48,6 +48,6 @@ public class Loading : MonoBehaviour
     void OnLevelWasLoaded()
     {
         Debug.Log("adada");
-        newobj.SetActive(false);
+        loadingCanvas.SetActive(false);
     }
 }

@@ -18,20 +18,20 @@ public class PowerUpsManager : MonoBehaviour
 		// picked; an empty array makes this index fail.
 		Vector3 pos = powerPoses [Random.Range (0, powerPoses.Length)].position;
 	
-		PowerUp powerUPGO = PoolingSystem.Instance.InstantiateAPS ("PowerUp", pos, Quaternion.identity).GetComponent<PowerUp>();
+		PowerUp powerUp = PoolingSystem.Instance.InstantiateAPS ("PowerUp", pos, Quaternion.identity).GetComponent<PowerUp>();
 		// Range(0,4) gives 0 to 3, so colorChanger is never spawned here.
 		int i = Random.Range(0,4);
 		if (i == 0)
-			powerUPGO.thisType = PowerUp.ballType.color;
+			powerUp.thisType = PowerUp.ballType.color;
 		if (i == 1)
-			powerUPGO.thisType = PowerUp.ballType.blast;
+			powerUp.thisType = PowerUp.ballType.blast;
 		if (i == 2)
-			powerUPGO.thisType = PowerUp.ballType.freez;
+			powerUp.thisType = PowerUp.ballType.freez;
 		if (i == 3)
-			powerUPGO.thisType = PowerUp.ballType.backPower;
+			powerUp.thisType = PowerUp.ballType.backPower;
 		// Called again after setting the type, because OnEnable ran initPowerUp while the pooled
 		// object still had its previous type.
-		powerUPGO.initPowerUp ();
+		powerUp.initPowerUp ();
 		IngameSounds.obj.PlayInGameSound (IngameSounds.powerGenerate);
 	}
 
@@ -39,15 +39,15 @@ public class PowerUpsManager : MonoBehaviour
 	/// <summary>
 	/// Only freeze and reverse act immediately; both return the cannon to normal balls.
 	/// </summary>
-	public void ExecutePower(PowerUp powerUpType)
+	public void ExecutePower(PowerUp powerUp)
 	{
-		if(powerUpType.thisType == PowerUp.ballType.freez)
+		if(powerUp.thisType == PowerUp.ballType.freez)
 		{
 			GameController3.obj.FreezeBalls ();
 			CanonType3.currentBallType = CanonType3.ballType.NORMAL;
 		}
 
-		else if(powerUpType.thisType == PowerUp.ballType.backPower)
+		else if(powerUp.thisType == PowerUp.ballType.backPower)
 		{
 			GameController3.obj.ReversePowerUp (1f);
 			CanonType3.currentBallType = CanonType3.ballType.NORMAL;
