@@ -712,7 +712,7 @@ public class BallController : MonoBehaviour
         // previous segment. Example: 0.5 from the point leaves 0.7 along the next segment back.
         if (Vector3.Distance(transform.position, GameController3.patharray[_backindex]) <= radious)
         {
-            float remdist = Vector3.Distance(transform.position, GameController3.patharray[_backindex]); ;
+            float remdist = Vector3.Distance(transform.position, GameController3.patharray[_backindex]);
             float requiredist = radious - remdist;
             if (_backindex > 0)
             {
@@ -736,7 +736,7 @@ public class BallController : MonoBehaviour
         // targetindex.
         if (Vector3.Distance(transform.position, GameController3.patharray[_backInd]) <= radious)
         {
-            float remdist = Vector3.Distance(transform.position, GameController3.patharray[_backInd]); ;
+            float remdist = Vector3.Distance(transform.position, GameController3.patharray[_backInd]);
             float requiredist = radious - remdist;
             if (_backInd > 0)
             {

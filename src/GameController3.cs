@@ -50,7 +50,7 @@ public class GameController3 : MonoBehaviour
 		patharray = new Vector3[transform.childCount];
 		for (int i = 0; i < transform.childCount; i++)
 		{
-            patharray[i] = transform.GetChild(i).position;;
+            patharray[i] = transform.GetChild(i).position;
             pointRotations[i] = transform.GetChild(i).rotation ;
         }
 

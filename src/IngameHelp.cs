@@ -16,8 +16,8 @@ public class IngameHelp : MonoBehaviour
 		foreach (GameObject item in this.helps) {
 			item.SetActive (false);
 		}
-		foreach (GameObject item2 in this.helpSlides) {
-			item2.SetActive (false);
+		foreach (GameObject slide in this.helpSlides) {
+			slide.SetActive (false);
 		}
 		bg.SetActive (false);
 		HelpExists = false;
@@ -52,8 +52,7 @@ public class IngameHelp : MonoBehaviour
 			this.bg.SetActive (false);
 			GameObject[] array = this.helpSlides;
 			for (int i = 0; i < array.Length; i++) {
-				GameObject gameObject = array [i];
-				gameObject.SetActive (false);
+				array [i].SetActive (false);
 			}
 			InitHelp ();
 		}
@@ -65,8 +64,7 @@ public class IngameHelp : MonoBehaviour
 		this.bg.SetActive (true);
 		GameObject[] array = this.helpSlides;
 		for (int j = 0; j < array.Length; j++) {
-			GameObject gameObject = array [j];
-			gameObject.SetActive (false);
+			array [j].SetActive (false);
 		}
 		// An out-of-range index leaves the background shown and every slide hidden.
 		if (i < helpSlides.Length) {

@@ -52,7 +52,6 @@ public class Ingamealert : MonoBehaviour
         ResetPosesAndScales();
 
         Hashtable hashTab = new Hashtable();
-        hashTab.Clear();
         hashTab.Add("y", val);
         hashTab.Add("time", .5f);
         hashTab.Add("delay", 0);
@@ -74,13 +73,12 @@ public class Ingamealert : MonoBehaviour
     void Close()
     {
         Hashtable hashTab = new Hashtable();
-        hashTab.Clear();
         hashTab.Add("y", val * 2);
         Debug.Log("hashTab2 " + hashTab.Values);
-        hashTab.Add("time", (.3f));
-        hashTab.Add("delay", (0));
-        hashTab.Add("isLocal", (true));
-        hashTab.Add("easeType", (iTween.EaseType.easeInBack));
+        hashTab.Add("time", .3f);
+        hashTab.Add("delay", 0);
+        hashTab.Add("isLocal", true);
+        hashTab.Add("easeType", iTween.EaseType.easeInBack);
         iTween.MoveTo(gameObject, hashTab);
         float tempdelay = 0;
         if (hashTab.ContainsKey("delay"))

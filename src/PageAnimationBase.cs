@@ -246,8 +246,6 @@ public class PageAnimationBase : MonoBehaviour
     public JellyScaleLoop[] Jellyanim;
     public void Getalljellyreferences()
     {
-        Jellyanim = new JellyScaleLoop[transform.GetComponentsInChildren<JellyScaleLoop>().Length];
-
         Jellyanim = transform.GetComponentsInChildren<JellyScaleLoop>();
     }
 
