@@ -26,7 +26,7 @@ public class PowerUpPanel : MonoBehaviour
 	}
 
 	//--------------------PowerUpControls
-	public void SelectPowerUp(bool type)
+	public void SelectPowerUp(bool executeNow)
 	{
 		// Boosters are refused while the level is failed or paused, while another special ball is
 		// loaded, or while the chain is frozen.
@@ -50,9 +50,9 @@ public class PowerUpPanel : MonoBehaviour
 		// Coins are deducted only after the booster ball has been handed to the cannon.
 		StoreManager.DeductCoins (coinsReq);
 
-		// Only when type is true does the effect run at once; otherwise the cannon carries the
+		// Only when executeNow is true does the effect run at once; otherwise the cannon carries the
 		// booster.
-		if (type == true)
+		if (executeNow == true)
 			PowerUpsManager.Instance.ExecutePower (powerpanelType);
 	}
 
