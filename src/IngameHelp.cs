@@ -50,9 +50,8 @@ public class IngameHelp : MonoBehaviour
 		} else {
 			Time.timeScale = 1f;
 			this.bg.SetActive (false);
-			GameObject[] array = this.helpSlides;
-			for (int i = 0; i < array.Length; i++) {
-				array [i].SetActive (false);
+			for (int i = 0; i < helpSlides.Length; i++) {
+				helpSlides [i].SetActive (false);
 			}
 			InitHelp ();
 		}
@@ -62,9 +61,8 @@ public class IngameHelp : MonoBehaviour
 	private void ShowSlide (int i)
 	{
 		this.bg.SetActive (true);
-		GameObject[] array = this.helpSlides;
-		for (int j = 0; j < array.Length; j++) {
-			array [j].SetActive (false);
+		for (int j = 0; j < helpSlides.Length; j++) {
+			helpSlides [j].SetActive (false);
 		}
 		// An out-of-range index leaves the background shown and every slide hidden.
 		if (i < helpSlides.Length) {
